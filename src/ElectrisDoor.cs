@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ElectrisDoor : MonoBehaviour
+{
+    private void OnTriggerEnter(Collider other)
+    {
+    }
+
+    public void PlayerDie()
+    {
+    }
+}
