@@ -1,0 +1,7 @@
+// Stand-in for the MeldaRex timer library: only the type that Enemy.OnClearDeBuff takes.
+namespace MeldaRex
+{
+    public class Timer
+    {
+    }
+}
