@@ -19,8 +19,8 @@ public class ButtonManager : MonoBehaviour
         //只能按一次按钮
         if (MyGameManager.instance.isClick) return;
         // The shared isClick flag locks all buttons on this manager until some code clears it.
-        // Branches that don't reset it here, such as level select, ads, skills, replay and test
-        // shortcuts, leave every button dead until other code resets the flag.
+        // Branches that don't reset it here, such as level select, ads, skills and replay, rely on
+        // the flow they start to clear it.
         MyGameManager.instance.isClick= true;
 
         //开始游戏
@@ -329,6 +329,7 @@ public class ButtonManager : MonoBehaviour
         {
             // This wipes every PlayerPrefs key, not only this game's progress.
             PlayerPrefs.DeleteAll();
+            MyGameManager.instance.isClick = false;
         }
 
         //解锁所有图鉴
@@ -336,6 +337,7 @@ public class ButtonManager : MonoBehaviour
         {
             // This writes 8 to the "TuJian" key as the test shortcut for the collection unlock.
             PlayerPrefs.SetInt("TuJian", 8);
+            MyGameManager.instance.isClick = false;
         }
 
         //设置恢复体力
@@ -352,6 +354,7 @@ public class ButtonManager : MonoBehaviour
         {
             // This writes 20 to the "StoryIndex" key as the test shortcut for the story unlock.
             PlayerPrefs.SetInt("StoryIndex", 20);
+            MyGameManager.instance.isClick = false;
         }
     }
 }

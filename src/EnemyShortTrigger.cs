@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Trigger on a guard's view cone. It tracks the walls it overlaps, shortens the cone's material
-/// toward the nearest wall, and fails the game when the player, or a guard in TRACE state, is seen
+/// toward the nearest wall, and fails the game when the player, or a dead guard (state Die), is seen
 /// with no nearer wall in between.
 /// </summary>
 public class EnemyShortTrigger : MonoBehaviour
@@ -102,7 +102,7 @@ public class EnemyShortTrigger : MonoBehaviour
             GetComponent<MeshRenderer>().materials[0].SetFloat("chang", (a.magnitude/2-0.05f));
         }
         if ((other.transform.parent != null && other.transform.parent.CompareTag("Player"))
-            || (other.transform.parent != null && other.transform.parent.CompareTag("Enemy") && other.transform.parent.GetComponent<Enemy>().enemyState == Enemy.EnemyState.TRACE))
+            || (other.transform.parent != null && other.transform.parent.CompareTag("Enemy") && other.transform.parent.GetComponent<Enemy>().enemyState == Enemy.EnemyState.Die))
         {
             objs_Player = addObjs;
             // If no wall is in the cone, any sighting fails at once. If walls are present, the
