@@ -102,6 +102,7 @@ namespace Example
             GameObject feet = Obj("Feet", hero, 0, -0.1f, 0);
             Box(feet, 0.2f, 0.2f, 0.2f, true);
             feet.AddComponent<PlayDownTrigger>();
+            hero.AddComponent<Rigidbody>();
             hero.AddComponent<Animator>().rootMotionFloat = "Blend";
             PlayerTools tools = hero.AddComponent<PlayerTools>();
             tools.soul = Obj("Soul", prefabs);
@@ -324,8 +325,8 @@ namespace Example
             GameObject guard = Obj("Guard", parent, x, 0, z, "Enemy");
             Box(Obj("Body", guard, tag: "Enemy"), 0.5f, 1.6f, 0.5f, false, 0.8f);
             Obj("Model", guard);
-            GameObject probe = Obj("Probe", guard, 0, 0.5f, 0.35f);
-            Box(probe, 0.2f, 0.2f, 0.2f, true, -0.5f);
+            GameObject probe = Obj("Probe", guard, 0, 0.5f, 0.2f);
+            Box(probe, 0.1f, 0.2f, 0.1f, true, -0.5f);
             probe.AddComponent<EnemyPointTrigger>();
             GameObject longCone = Renderer(Obj("LongCone", guard, 0, 0.5f, 0), "chang", 1);
             Box(longCone, 0.8f, 1, 3.4f, true, 0, 2);
@@ -334,6 +335,7 @@ namespace Example
             Box(shortCone, 0.8f, 1, 1.4f, true, 0, 1);
             shortCone.AddComponent<EnemyShortTrigger>();
             Obj("Alert", guard).SetActive(false);
+            guard.AddComponent<Rigidbody>();
             guard.AddComponent<Animator>().rootMotionFloat = "Speed";
             guard.AddComponent<Enemy>();
             guard.AddComponent<Talking>().talk = "谁在那里？";

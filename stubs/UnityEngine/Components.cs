@@ -27,7 +27,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>The first enabled, active camera tagged MainCamera.</summary>
-        public static Camera main => World.Hierarchy().Where(g => g.activeInHierarchy && g.CompareTag("MainCamera"))
+        public static Camera main => World.Active().Where(g => g.CompareTag("MainCamera"))
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         /// <summary>A plain projection: 100 pixels a unit across x and along z from the camera, depth as distance.</summary>

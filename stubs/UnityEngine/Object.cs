@@ -48,6 +48,7 @@ namespace UnityEngine
             transform.gameObject = this;
             components.Add(transform);
             World.objects.Add(this);
+            World.version++;
         }
 
         public bool activeSelf => active;
@@ -57,6 +58,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
+            World.version++;
             if (activeInHierarchy) World.AwakeTree(this);
             else if (!value) World.Deactivated();
         }
@@ -65,7 +67,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
 
-        internal Component AddComponent(Type type)
+        public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
@@ -75,6 +77,7 @@ namespace UnityEngine
                     if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
                         f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             components.Add(c);
+            World.version++;
             if (activeInHierarchy) World.Awake(c);
             return c;
         }
@@ -92,9 +95,8 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             string[] path = name.Split('/');
-            foreach (GameObject go in World.Hierarchy())
+            foreach (GameObject go in World.Active())
             {
-                if (!go.activeInHierarchy) continue;
                 Transform t = go.transform;
                 int i = path.Length - 1;
                 while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }

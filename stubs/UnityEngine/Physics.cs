@@ -15,15 +15,17 @@ namespace UnityEngine
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
     }
 
+    /// <summary>Marks a moving body: its colliders and its children's take part in trigger messages, never with each other.</summary>
+    public class Rigidbody : Component
+    {
+    }
+
     public class BoxCollider : Collider
     {
         public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
         internal Vector3 WorldCenter => transform.TransformPoint(center);
-
-        /// <summary>p in the box's own frame, measured from its centre.</summary>
-        internal Vector3 ToLocal(Vector3 p) => Transform.Turn(p - WorldCenter, -transform.Yaw);
     }
 
     public struct RaycastHit
@@ -38,8 +40,19 @@ namespace UnityEngine
         public static bool autoSyncTransforms = true;
         internal static HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
 
-        static List<BoxCollider> Colliders() =>
-            World.Hierarchy().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+        static List<BoxCollider> colliders;
+        static int collidersVersion = -1;
+
+        /// <summary>The live boxes; the list is gathered again only after the hierarchy changed.</summary>
+        static IEnumerable<BoxCollider> Colliders()
+        {
+            if (collidersVersion != World.version)
+            {
+                colliders = World.Active().SelectMany(g => g.components.OfType<BoxCollider>()).ToList();
+                collidersVersion = World.version;
+            }
+            return colliders.Where(c => c.Live);
+        }
 
         /// <summary>The nearest non-trigger box that the ray meets within maxDistance; boxes that hold the origin are skipped.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -50,7 +63,10 @@ namespace UnityEngine
             foreach (BoxCollider box in Colliders())
             {
                 if (box.isTrigger) continue;
-                Vector3 o = box.ToLocal(origin), d = Transform.Turn(direction, -box.transform.Yaw);
+                Vector3 c = box.WorldCenter;
+                if ((c - origin).magnitude > maxDistance + box.size.magnitude / 2) continue;
+                // The ray in the box's own frame, measured from its centre.
+                Vector3 o = Transform.Turn(origin - c, -box.transform.Yaw), d = Transform.Turn(direction, -box.transform.Yaw);
                 float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z }, h = { box.size.x / 2, box.size.y / 2, box.size.z / 2 };
                 if (Enumerable.Range(0, 3).All(i => Math.Abs(oo[i]) < h[i])) continue;
                 float near = float.MinValue, far = float.MaxValue;
@@ -74,33 +90,58 @@ namespace UnityEngine
             return best < float.MaxValue;
         }
 
-        static bool Overlap(BoxCollider a, BoxCollider b)
+        /// <summary>A box as placed this frame: centre, half size, its own x and z axes in the world.</summary>
+        sealed class Placed
         {
-            Vector3 ca = a.WorldCenter, cb = b.WorldCenter, d = cb - ca;
-            if (Math.Abs(d.y) >= (a.size.y + b.size.y) / 2) return false;
-            Vector3[] axes = { Transform.Turn(Vector3.right, a.transform.Yaw), Transform.Turn(Vector3.forward, a.transform.Yaw),
-                               Transform.Turn(Vector3.right, b.transform.Yaw), Transform.Turn(Vector3.forward, b.transform.Yaw) };
-            float Reach(BoxCollider box, int first, Vector3 u) =>
-                box.size.x / 2 * Math.Abs(Dot(axes[first], u)) + box.size.z / 2 * Math.Abs(Dot(axes[first + 1], u));
-            foreach (Vector3 u in axes)
-                if (Math.Abs(Dot(d, u)) >= Reach(a, 0, u) + Reach(b, 2, u)) return false;
+            public BoxCollider box;
+            public Rigidbody body;
+            public Vector3 center, half, ax, az;
+            public float reach;
+        }
+
+        static Placed Place(BoxCollider box)
+        {
+            float yaw = box.transform.Yaw;
+            Vector3 half = box.size * 0.5f;
+            return new Placed
+            {
+                box = box, body = Body(box.transform), center = box.WorldCenter, half = half,
+                ax = Transform.Turn(Vector3.right, yaw), az = Transform.Turn(Vector3.forward, yaw),
+                reach = (float)Math.Sqrt(half.x * half.x + half.z * half.z)
+            };
+        }
+
+        static Rigidbody Body(Transform t) => t == null ? null : t.GetComponent<Rigidbody>() ?? Body(t.parent);
+
+        static bool Overlap(Placed a, Placed b)
+        {
+            Vector3 d = b.center - a.center;
+            if (Math.Abs(d.y) >= a.half.y + b.half.y) return false;
+            foreach (Vector3 u in new[] { a.ax, a.az, b.ax, b.az })
+                if (Math.Abs(Dot(d, u)) >= a.half.x * Math.Abs(Dot(a.ax, u)) + a.half.z * Math.Abs(Dot(a.az, u))
+                                          + b.half.x * Math.Abs(Dot(b.ax, u)) + b.half.z * Math.Abs(Dot(b.az, u))) return false;
             return true;
         }
 
         static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.z * b.z;
 
         /// <summary>
-        /// OnTriggerEnter on the first frame two boxes (one a trigger) overlap, OnTriggerStay while they do,
+        /// OnTriggerEnter on the first frame two boxes (one a trigger, one on a body) overlap, OnTriggerStay while they do,
         /// OnTriggerExit when they part. As in Unity, a box that is disabled, deactivated or destroyed gets no exit.
         /// </summary>
         internal static void Simulate()
         {
-            List<BoxCollider> all = Colliders();
+            // Sorted by their left edge along x, so each box is paired only with those it may reach.
+            List<Placed> all = Colliders().Select(Place).OrderBy(p => p.center.x - p.reach).ToList();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < all.Count; i++)
-                for (int j = i + 1; j < all.Count; j++)
-                    if ((all[i].isTrigger || all[j].isTrigger) && Overlap(all[i], all[j]))
-                        now.Add(all[i].id < all[j].id ? (all[i], all[j]) : (all[j], all[i]));
+                for (int j = i + 1; j < all.Count && all[j].center.x - all[j].reach < all[i].center.x + all[i].reach; j++)
+                {
+                    BoxCollider a = all[i].box, b = all[j].box;
+                    // As in Unity: a trigger pair needs a body, and one body's colliders never meet each other.
+                    if ((a.isTrigger || b.isTrigger) && all[i].body != all[j].body && Overlap(all[i], all[j]))
+                        now.Add(a.id < b.id ? (a, b) : (b, a));
+                }
             foreach ((BoxCollider a, BoxCollider b) in contacts.Where(p => !now.Contains(p)).ToList())
                 Send(a, b, "OnTriggerExit");
             foreach ((BoxCollider a, BoxCollider b) in now.ToList())

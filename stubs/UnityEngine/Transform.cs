@@ -25,6 +25,7 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = p;
             p?.children.Add(this);
+            World.version++;
             position = pos;
             Yaw = yaw;
         }
@@ -38,6 +39,7 @@ namespace UnityEngine
         internal Vector3 TransformPoint(Vector3 p) => position + Turn(p, Yaw);
         internal static Vector3 Turn(Vector3 v, float yaw)
         {
+            if (yaw == 0) return v;
             double r = yaw * Math.PI / 180, s = Math.Sin(r), c = Math.Cos(r);
             return new Vector3((float)(v.x * c + v.z * s), v.y, (float)(v.z * c - v.x * s));
         }

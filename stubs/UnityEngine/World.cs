@@ -20,6 +20,8 @@ namespace UnityEngine
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int activeScene = -1, pendingScene = -1, frame;
+        /// <summary>Counts changes to the hierarchy, so that lists gathered from it can be reused until the next.</summary>
+        internal static int version;
 
         /// <summary>Scene builders by build index, as the build settings list them.</summary>
         public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
@@ -49,10 +51,11 @@ namespace UnityEngine
         {
             frame++;
             Time.Advance(dt);
-            foreach (MonoBehaviour b in Behaviours())
+            List<MonoBehaviour> behaviours = Behaviours();
+            foreach (MonoBehaviour b in behaviours)
                 if (!b.started && Live(b)) { b.started = true; Call(b, "Start"); }
             Physics.Simulate();
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in behaviours)
                 if (b.started && Live(b)) Call(b, "Update");
             foreach (Invocation i in invokes.ToArray())
                 if (Time.time >= i.at - 1e-4)
@@ -64,7 +67,7 @@ namespace UnityEngine
                 if (!c.done && frame >= c.resumeFrame && Time.time >= c.resumeAt - 1e-4 && Time.realtimeSinceStartup >= c.resumeAtReal - 1e-4)
                     Step(c);
             coroutines.RemoveAll(c => c.done);
-            foreach (GameObject go in Hierarchy().ToArray())
+            foreach (GameObject go in Active())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components.ToArray()) c.FrameUpdate();
             frameTasks.RemoveAll(task => !task());
@@ -89,10 +92,21 @@ namespace UnityEngine
         /// <summary>A task run after each frame until it returns false (tweens).</summary>
         public static void AddFrameTask(Func<bool> task) => frameTasks.Add(task);
 
-        internal static IEnumerable<GameObject> Hierarchy()
+        /// <summary>The active objects, in hierarchy order; inactive branches are skipped.</summary>
+        internal static List<GameObject> Active()
         {
-            foreach (GameObject root in objects.Where(o => o.transform.parent == null).ToArray())
-                foreach (GameObject go in Tree(root)) yield return go;
+            var list = new List<GameObject>();
+            var stack = new Stack<Transform>();
+            for (int i = objects.Count - 1; i >= 0; i--)
+                if (objects[i].transform.parent == null) stack.Push(objects[i].transform);
+            while (stack.Count > 0)
+            {
+                Transform t = stack.Pop();
+                if (!t.gameObject.activeSelf) continue;
+                list.Add(t.gameObject);
+                for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
+            }
+            return list;
         }
 
         static IEnumerable<GameObject> Tree(GameObject go)
@@ -102,8 +116,7 @@ namespace UnityEngine
                 foreach (GameObject g in Tree(child.gameObject)) yield return g;
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            Hierarchy().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours() => Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         static bool Live(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
@@ -166,6 +179,7 @@ namespace UnityEngine
         static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
+            version++;
             if (o is Component c)
             {
                 c.destroyed = true;
