@@ -113,10 +113,10 @@ namespace Tests
         [Fact]
         public void PassGoesOnStageByStageThenToTheNextLevelAndAfterLevelTenToTheHub()
         {
-            Enter("1-3");
+            Enter("9-3");
             Host.Stick(0, 1, 0.7f);
             Host.Wait(0.3f);
-            Transform destination = Stage(1, 3).GetChild(2);
+            Transform destination = Stage(9, 3).GetChild(2);
             Assert.True(Player.isPause && Playing(1) && UI.passUI.activeSelf);
             Assert.True(destination.GetChild(1).gameObject.activeSelf);
             Assert.False(destination.GetChild(0).gameObject.activeSelf);
@@ -125,17 +125,14 @@ namespace Tests
             Assert.False(destination);
             Host.Stick(0, 1, 0.7f);
             Host.Wait(3);
-            Assert.Equal((2, 1), (Game.curLevel, Game.curStage));
-            Assert.Equal(1, PlayerPrefs.GetInt("TuJian"));
-            Assert.True(UI.getTuJianUI.activeSelf);
-            Assert.True(Host.Click("CloseGetTuJianBtn"));
-            Assert.False(UI.getTuJianUI.activeSelf || Game.isClick);
+            Assert.Equal((10, 1), (Game.curLevel, Game.curStage));
             Host.Click("10-3");
             Host.Wait(3);
             Host.Stick(0, 1, 0.7f);
             Host.Wait(3);
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-            Assert.Equal(1, PlayerPrefs.GetInt("TuJian"));
+            Assert.Equal(0, PlayerPrefs.GetInt("TuJian")); // only levels 1-8 unlock an entry
+            Assert.False(UI.getTuJianUI.activeSelf);
         }
 
         [Fact]
@@ -261,10 +258,18 @@ namespace Tests
         }
 
         [Fact]
-        public void CollectionOpensOnlyUnlockedEntries()
+        public void PassingLevelOneUnlocksItsCollectionEntryAndOnlyUnlockedEntriesOpen()
         {
-            ToHub();
-            PlayerPrefs.SetInt("TuJian", 1);
+            Enter("1-4");
+            Host.Stick(0, 1, 0.7f);
+            Host.Wait(3);
+            Assert.Equal((2, 1), (Game.curLevel, Game.curStage));
+            Assert.Equal(1, PlayerPrefs.GetInt("TuJian"));
+            Assert.True(UI.getTuJianUI.activeSelf);
+            Assert.True(Host.Click("CloseGetTuJianBtn"));
+            Assert.False(UI.getTuJianUI.activeSelf || Game.isClick);
+            Host.Click("ReturnMenuBtn");
+            Host.Wait(3);
             Host.Stick(-1, 0, 0.6f);
             Host.Wait(0.5f);
             Assert.True(Host.Click("OpenTuJianBtn"));
