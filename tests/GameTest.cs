@@ -53,8 +53,6 @@ namespace Tests
 
         protected static string Text(GameObject go) => go.GetComponent<UnityEngine.UI.Text>().text;
 
-        protected static GameObject Named(string name) => Host.Tree(GameObject.Find("MyGameManager/Canvas")).First(g => g.name == name);
-
         /// <summary>Puts the hero somewhere and lets a frame pass, so its triggers see where it is.</summary>
         protected static void Put(float x, float z)
         {
