@@ -142,9 +142,10 @@ namespace UnityEngine
                     if ((a.isTrigger || b.isTrigger) && all[i].body != all[j].body && Overlap(all[i], all[j]))
                         now.Add(a.id < b.id ? (a, b) : (b, a));
                 }
-            foreach ((BoxCollider a, BoxCollider b) in contacts.Where(p => !now.Contains(p)).ToList())
+            // In a fixed order, so that a run plays the same every time.
+            foreach ((BoxCollider a, BoxCollider b) in contacts.Where(p => !now.Contains(p)).OrderBy(p => (p.Item1.id, p.Item2.id)).ToList())
                 Send(a, b, "OnTriggerExit");
-            foreach ((BoxCollider a, BoxCollider b) in now.ToList())
+            foreach ((BoxCollider a, BoxCollider b) in now.OrderBy(p => (p.Item1.id, p.Item2.id)).ToList())
                 Send(a, b, contacts.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
             contacts = now;
         }
