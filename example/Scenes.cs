@@ -268,7 +268,7 @@ namespace Example
             {
                 GameObject level = Obj("Level" + k, root, 0, 0, (k - 1) * 20);
                 var stages = new List<GameObject>();
-                for (int s = 1; s <= StageCounts[k - 1]; s++) stages.Add(BuildStage(level, s, k));
+                for (int s = 1; s <= StageCounts[k - 1]; s++) stages.Add(BuildStage(level, s));
                 Component script = level.AddComponent(System.Type.GetType("Level" + k));
                 // holdBackN: the blocker of stage N, which gates the way on to stage N + 1.
                 foreach (FieldInfo f in script.GetType().GetFields())
@@ -284,7 +284,7 @@ namespace Example
         /// A stage: the hero's path along +z at x 0 (z 0 to 4), the guard's lane beside it at x 1
         /// between two walls, a crate at x -1 whose reach covers the path at z 2.
         /// </summary>
-        static GameObject BuildStage(GameObject level, int s, int k)
+        static GameObject BuildStage(GameObject level, int s)
         {
             GameObject stage = Obj("Stage" + s, level, (s - 1) * 4);
             GameObject land = Obj("Land", stage);
