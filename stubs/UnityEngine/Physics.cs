@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): box colliders turned by their object's yaw,
-// trigger messages and raycasts. No bodies, forces or collisions.
+// trigger messages and raycasts. Rigidbody only marks a body; no forces or collisions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
