@@ -51,7 +51,7 @@ namespace Example
         public static bool Click(string name)
         {
             World.Step(FrameTime);
-            Button button = Tree(Canvas).Where(g => g.activeInHierarchy && g.name == name)
+            Button button = World.Tree(Canvas).Where(g => g.activeInHierarchy && g.name == name)
                 .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
             button?.onClick.Invoke();
             return button != null;
@@ -67,10 +67,6 @@ namespace Example
         }
 
         static GameObject Canvas => GameObject.Find("MyGameManager/Canvas");
-
-        public static IEnumerable<GameObject> Tree(GameObject go) =>
-            go == null ? Enumerable.Empty<GameObject>() :
-            new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Tree(go.transform.GetChild(i).gameObject)));
 
         static string F(float f) => f.ToString("F2", CultureInfo.InvariantCulture);
 
@@ -91,15 +87,15 @@ namespace Example
             Transform canvas = Canvas.transform;
             lines.Add("ui=" + string.Join(",", Enumerable.Range(0, canvas.childCount).Select(canvas.GetChild)
                 .Where(t => t.gameObject.activeSelf).Select(t => t.name)));
-            lines.Add("buttons=" + string.Join(",", Tree(Canvas).Where(g => g.activeInHierarchy && g.GetComponent<Button>() != null).Select(g => g.name)));
-            foreach (GameObject g in Tree(Canvas))
+            lines.Add("buttons=" + string.Join(",", World.Tree(Canvas).Where(g => g.activeInHierarchy && g.GetComponent<Button>() != null).Select(g => g.name)));
+            foreach (GameObject g in World.Tree(Canvas))
             {
                 Text text = g.GetComponent<Text>();
                 if (g.activeInHierarchy && text != null && !string.IsNullOrEmpty(text.text))
                     lines.Add($"text {g.name}={text.text.Replace("\r\n", " ")}");
             }
             if (scene == 2 && gm.levels && gm.curLevel > 0)
-                foreach (GameObject g in Tree(gm.levels.transform.GetChild(gm.curLevel - 1).GetChild(gm.curStage - 1).gameObject))
+                foreach (GameObject g in World.Tree(gm.levels.transform.GetChild(gm.curLevel - 1).GetChild(gm.curStage - 1).gameObject))
                 {
                     Enemy enemy = g.GetComponent<Enemy>();
                     if (enemy != null && g.activeInHierarchy)

@@ -13,18 +13,13 @@ namespace Example
         /// <summary>Stages of each level: one per OpenStageN method of LevelN.</summary>
         public static readonly int[] StageCounts = { 4, 3, 3, 3, 4, 4, 5, 4, 4, 3 };
 
-        public static void Register()
-        {
-            World.scenes[0] = BuildLogo;
-            World.scenes[1] = BuildHub;
-            World.scenes[2] = BuildLevels;
-        }
-
         /// <summary>A new world with scene 0 loaded, as pressing play does.</summary>
         public static void Play()
         {
             World.Reset();
-            Register();
+            World.scenes[0] = BuildLogo;
+            World.scenes[1] = BuildHub;
+            World.scenes[2] = BuildLevels;
             UnityEngine.SceneManagement.SceneManager.LoadScene(0);
             World.Step(0);
         }
@@ -88,7 +83,7 @@ namespace Example
             GameObject cameras = Obj("Cameras", root);
             GameObject cam = Obj("Main Camera", cameras, 0, 10, -8, "MainCamera");
             cam.AddComponent<Camera>();
-            cam.AddComponent<Skybox>().material.SetFloat("_Rotation", 0);
+            cam.AddComponent<Skybox>();
 
             GameObject prefabs = Obj("Prefabs", root);
             prefabs.SetActive(false);

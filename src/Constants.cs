@@ -1,7 +1,4 @@
-/// <summary>
-/// The ad account's ids, read by ADManager. Placeholders: fill in the app id and the reward video
-/// placement id of the ad account before a release build.
-/// </summary>
+// The ad account's ids, read by ADManager (see the README's "Settings to fill in").
 public static class Constants
 {
     public const string appid = "YOUR_GDT_APP_ID";

@@ -17,10 +17,6 @@ public class MyGameManager : MonoBehaviour
     public int curLevel;
     public int curStage;
     public int storyIndex;
-    /// <summary>
-    /// Which flow opened the energy prompt, so the ad close resumes it: 1 menu, 2 replay, 3 retry,
-    /// 4 pass, 5 manual top-up.
-    /// </summary>
     public int openADIndex;
     public int energy;
 

@@ -91,9 +91,7 @@ public class UIManager : MonoBehaviour
         bedUI.SetActive(false);
     }
 
-    /// <summary>
-    /// The collection list, with the detail hidden; also the way back from a detail.
-    /// </summary>
+    // Also the way back from a detail.
     public void OpenTuJianUI()
     {
         tuJianUI.SetActive(true);
@@ -104,9 +102,6 @@ public class UIManager : MonoBehaviour
         tuJianUI.SetActive(false);
     }
 
-    /// <summary>
-    /// Entry i opens only when PlayerPrefs "TuJian" (the levels passed) is above it.
-    /// </summary>
     public void SelectTuJianUI(int i)
     {
         if (i >= PlayerPrefs.GetInt("TuJian")) return;
@@ -131,9 +126,6 @@ public class UIManager : MonoBehaviour
         storyUI.SetActive(false);
     }
 
-    /// <summary>
-    /// Message i opens only when it is unlocked, at most MyGameManager.storyIndex.
-    /// </summary>
     public void SelectStoryUI(int i)
     {
         if (i > MyGameManager.instance.storyIndex) return;
@@ -150,9 +142,6 @@ public class UIManager : MonoBehaviour
         EnergyLackUI.SetActive(false);
     }
 
-    /// <summary>
-    /// Play begins: the controls show, the pass, failed and energy panels close, the game resumes.
-    /// </summary>
     public void StartGameUI()
     {
         gameUI.SetActive(true);

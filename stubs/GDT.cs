@@ -29,18 +29,12 @@ namespace Tencent.GDT
 
     public class RewardVideoAd
     {
-        readonly string posId;
         IRewardVideoAdListener listener;
-        string userId, customData;
 
-        public RewardVideoAd(string posId) { this.posId = posId; }
+        public RewardVideoAd(string posId) { }
         public void SetListener(IRewardVideoAdListener listener) => this.listener = listener;
         public void SetVideoMuted(bool muted) { }
-        public void SetServerSideVerificationOptions(string userId, string customData)
-        {
-            this.userId = userId;
-            this.customData = customData;
-        }
+        public void SetServerSideVerificationOptions(string userId, string customData) { }
 
         public void LoadAd()
         {
@@ -53,7 +47,7 @@ namespace Tencent.GDT
             listener.OnAdShown();
             listener.OnAdExposured();
             listener.OnVideoCompleted();
-            listener.OnRewarded(new Dictionary<string, string> { ["posId"] = posId, ["userId"] = userId, ["customData"] = customData });
+            listener.OnRewarded(new Dictionary<string, string>());
             listener.OnAdClosed();
         }
     }

@@ -18,7 +18,7 @@ namespace Tests
 
         protected GameTest()
         {
-            string prefs = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt");
+            string prefs = Path.Combine(Path.GetTempPath(), $"game-tests-playerprefs-{Environment.ProcessId}.txt");
             File.Delete(prefs);
             Environment.SetEnvironmentVariable("UNITY_PREFS", prefs);
             World.log = logs.Add;

@@ -19,14 +19,17 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && Dead(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => World.Destroy(obj);
         public static void DontDestroyOnLoad(Object target) => World.GameObjectOf(target).transform.root.gameObject.dontDestroy = true;
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject copy = World.Clone(World.GameObjectOf(original), position);
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            // The prefabs are bare objects: the copy takes the name, tag and active state.
+            GameObject source = original as GameObject;
+            GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
+            copy.transform.position = position;
+            copy.SetActive(source.activeSelf);
+            return copy as T;
         }
     }
 
@@ -143,7 +146,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal double resumeAt, resumeAtReal;
+        internal double resumeAt;
         internal int resumeFrame;
         internal bool done;
     }

@@ -31,8 +31,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
-        public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -84,7 +82,7 @@ namespace UnityEngine
                 if (far >= near && near >= 0 && near <= maxDistance && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { transform = box.transform, collider = box, distance = near };
+                    hitInfo = new RaycastHit { transform = box.transform };
                 }
             }
             return best < float.MaxValue;

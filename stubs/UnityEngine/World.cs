@@ -3,7 +3,6 @@
 // reset the world through it. One world per process. Time, Debug, SceneManager and PlayerPrefs
 // are Unity's names for the parts the scripts call.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -64,7 +63,7 @@ namespace UnityEngine
                     if (i.owner) Call(i.owner, i.method);
                 }
             foreach (Coroutine c in coroutines.ToArray())
-                if (!c.done && frame >= c.resumeFrame && Time.time >= c.resumeAt - 1e-4 && Time.realtimeSinceStartup >= c.resumeAtReal - 1e-4)
+                if (!c.done && frame >= c.resumeFrame && Time.time >= c.resumeAt - 1e-4)
                     Step(c);
             coroutines.RemoveAll(c => c.done);
             foreach (GameObject go in Active())
@@ -109,8 +108,10 @@ namespace UnityEngine
             return list;
         }
 
-        static IEnumerable<GameObject> Tree(GameObject go)
+        /// <summary>An object and everything below it, active or not; nothing for null.</summary>
+        public static IEnumerable<GameObject> Tree(GameObject go)
         {
+            if (go == null) yield break;
             yield return go;
             foreach (Transform child in go.transform.children.ToArray())
                 foreach (GameObject g in Tree(child.gameObject)) yield return g;
@@ -152,8 +153,7 @@ namespace UnityEngine
             if (!more) { c.done = true; return; }
             object y = c.routine.Current;
             c.resumeFrame = frame + 1;
-            c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
-            c.resumeAtReal = y is WaitForSecondsRealtime r ? Time.realtimeSinceStartup + r.seconds : 0;
+            c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : y is WaitForSecondsRealtime r ? Time.time + r.seconds : 0;
         }
 
         /// <summary>Calls a script's method by name, as Unity's messages do; errors are logged, as Unity logs them.</summary>
@@ -195,65 +195,15 @@ namespace UnityEngine
                 objects.Remove(g);
             }
         }
-
-        /// <summary>Copies an object tree with its components into the scene, as Instantiate does.</summary>
-        internal static GameObject Clone(GameObject original, Vector3 position)
-        {
-            var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyTree(original, null, map);
-            copy.name = original.name + "(Clone)";
-            foreach (KeyValuePair<Object, Object> pair in map)
-                if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
-            copy.transform.position = position;
-            copy.transform.eulerAngles = Vector3.zero;
-            copy.SetActive(original.activeSelf);
-            return copy;
-        }
-
-        static GameObject CopyTree(GameObject original, Transform parent, Dictionary<Object, Object> map)
-        {
-            GameObject copy = new GameObject(original.name, original.transform is RectTransform) { tag = original.tag };
-            copy.SetActive(parent == null ? false : original.activeSelf);
-            if (parent != null)
-            {
-                copy.transform.SetParent(parent);
-                copy.transform.localPosition = original.transform.localPosition;
-                copy.transform.Yaw = parent.Yaw + original.transform.Yaw - original.transform.parent.Yaw;
-            }
-            map[original] = copy;
-            map[original.transform] = copy.transform;
-            foreach (Component c in original.components)
-                if (!(c is Transform)) map[c] = copy.AddComponent(c.GetType());
-            foreach (Transform child in original.transform.children) CopyTree(child.gameObject, copy.transform, map);
-            return copy;
-        }
-
-        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
-        {
-            for (Type t = src.GetType(); t != typeof(Component); t = t.BaseType)
-            {
-                if (t == typeof(MonoBehaviour)) continue;
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object v = f.GetValue(src);
-                    if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
-                    else if (v is Array a) v = a.Clone();
-                    else if (v is IList list && f.FieldType.IsGenericType) v = Activator.CreateInstance(f.FieldType, list);
-                    f.SetValue(dst, v);
-                }
-            }
-        }
     }
 
     public static class Time
     {
-        static double now, real;
+        static double now;
         public static float deltaTime { get; private set; }
         public static float time => (float)now;
-        public static float timeScale = 1;
-        public static float realtimeSinceStartup => (float)real;
-        internal static void Advance(float dt) { deltaTime = dt * timeScale; now += deltaTime; real += dt; }
-        internal static void Reset() { now = real = 0; deltaTime = 0; timeScale = 1; }
+        internal static void Advance(float dt) { deltaTime = dt; now += dt; }
+        internal static void Reset() { now = 0; deltaTime = 0; }
     }
 
     public static class Debug
