@@ -80,7 +80,7 @@ namespace Example
                 lines.Add("scene=" + scene);
                 return lines;
             }
-            lines.Add($"scene={scene} level={gm.curLevel} stage={gm.curStage} energy={gm.energy} story={gm.storyIndex} " +
+            lines.Add($"scene={scene} level={gm.curLevel} stage={gm.curStage} energy={gm.energy} story={PlayerPrefs.GetInt("StoryIndex")} " +
                       $"tujian={PlayerPrefs.GetInt("TuJian")} paused={Player.isPause} failed={gm.isFailed} click={gm.isClick}");
             Transform hero = gm.player.transform;
             lines.Add($"hero={F(hero.position.x)},{F(hero.position.y)},{F(hero.position.z)} yaw={F(hero.eulerAngles.y)} active={gm.player.activeSelf}");

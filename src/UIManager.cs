@@ -126,9 +126,10 @@ public class UIManager : MonoBehaviour
         storyUI.SetActive(false);
     }
 
+    // Reads the saved "StoryIndex", which the test shortcut AllStoryBtn also writes.
     public void SelectStoryUI(int i)
     {
-        if (i > MyGameManager.instance.storyIndex) return;
+        if (i > PlayerPrefs.GetInt("StoryIndex")) return;
         for (int j = 0; j < storyItems.Length; j++)
             storyItems[j].SetActive(j == i);
     }

@@ -444,6 +444,11 @@ namespace Tests
             Assert.True(Host.Click("AllTuJianBtn"));
             Assert.True(Host.Click("AllStoryBtn"));
             Assert.Equal((8, 20), (PlayerPrefs.GetInt("TuJian"), PlayerPrefs.GetInt("StoryIndex")));
+            Host.Stick(1, 0, 0.6f);
+            Host.Wait(0.5f);
+            Host.Click("OpenStoryBtn");
+            Host.Click("Date9");
+            Assert.True(UI.storyItems[9].activeSelf); // at once, with no restart
             Assert.True(Host.Click("Energy3"));
             Assert.Equal(3, Game.energy);
             Assert.True(Host.Click("DeleteBtn"));
