@@ -101,6 +101,8 @@ namespace Example
                     if (enemy != null && g.activeInHierarchy)
                         lines.Add($"guard {g.name} state={enemy.enemyState} at={F(g.transform.position.x)},{F(g.transform.position.z)} yaw={F(g.transform.eulerAngles.y)}");
                 }
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name.EndsWith("(Clone)")))
+                lines.Add($"item {t.name} at={F(t.position.x)},{F(t.position.z)}");
             Transform audio = gm.Audio.transform;
             lines.Add("sound=" + string.Join(",", Enumerable.Range(0, audio.childCount).Where(i => audio.GetChild(i).GetComponent<AudioSource>().isPlaying)));
             return lines;

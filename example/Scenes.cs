@@ -117,19 +117,21 @@ namespace Example
 
             GameObject canvas = Obj("Canvas", root, ui: true);
             player.eTCJoystick = canvas.AddComponent<ETCJoystick>();
-            BuildCanvas(canvas, canvas.AddComponent<UIManager>());
+            BuildCanvas(canvas, canvas.AddComponent<UIManager>(), player);
 
             gm.player = hero;
             gm.Audio = audio;
             root.SetActive(true);
         }
 
-        static GameObject Button(string name, GameObject parent, bool active = true)
+        /// <summary>A button handled by ButtonManager, or one whose onClick the inspector wires to a public method.</summary>
+        static GameObject Button(string name, GameObject parent, bool active = true, UnityEngine.Events.UnityAction onClick = null)
         {
             GameObject b = Obj(name, parent, ui: true);
             b.AddComponent<Image>().sprite = new Sprite();
-            b.AddComponent<Button>();
-            b.AddComponent<ButtonManager>();
+            Button button = b.AddComponent<Button>();
+            if (onClick == null) b.AddComponent<ButtonManager>();
+            else button.onClick.AddListener(onClick);
             b.SetActive(active);
             return b;
         }
@@ -168,7 +170,7 @@ namespace Example
             return items;
         }
 
-        static void BuildCanvas(GameObject canvas, UIManager ui)
+        static void BuildCanvas(GameObject canvas, UIManager ui, Player player)
         {
             ui.startGameBtn = Button("StartGameBtn", canvas, false);
             ui.openStoryBtn = Button("OpenStoryBtn", canvas, false);
@@ -215,6 +217,8 @@ namespace Example
             ui.SetBoxBtn = ToolButton("SetBoxBtn", ui.gameUI, false);
             ui.SetThunderBtn = ToolButton("SetThunderBtn", ui.gameUI, true);
             Button("AgainBtn", ui.gameUI);
+            Button("IceBtn", ui.gameUI, onClick: player.ReleaseIceSkill);
+            Button("StepBtn", ui.gameUI, onClick: player.ChangeStepSkill);
 
             ui.passUI = Panel("PassUI", canvas);
             Label("Title", ui.passUI, "Stage clear");

@@ -363,9 +363,9 @@ namespace Tests
         {
             Enter("1-1");
             Put(0, 1);
-            HeroScript.ReleaseIceSkill();
+            Assert.True(Host.Click("IceBtn"));
             Assert.Equal(new Vector3(0, 0, 1), GameObject.Find("IceTool(Clone)").transform.position);
-            HeroScript.ChangeStepSkill();
+            Assert.True(Host.Click("StepBtn"));
             Assert.True(UI.stepChangeUI.activeSelf);
         }
 
@@ -459,8 +459,8 @@ namespace Tests
         [Fact]
         public void TestComponentLogsItsOffsetsEveryFrame()
         {
-            ToHub();
-            HeroScript.ChangeStepSkill();
+            Enter("1-1");
+            Host.Click("StepBtn");
             ((RectTransform)UI.stepChangeUI.transform).offsetMax = new Vector2(10, -5);
             logs.Clear();
             World.Step(Host.FrameTime);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -21,6 +22,8 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object obj) => World.Destroy(obj);
+        /// <summary>The components of that type on active objects, in hierarchy order.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object => World.Active().SelectMany(g => g.components).OfType<T>().ToArray();
         public static void DontDestroyOnLoad(Object target) => World.GameObjectOf(target).transform.root.gameObject.dontDestroy = true;
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
