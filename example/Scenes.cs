@@ -269,6 +269,7 @@ namespace Example
                 var stages = new List<GameObject>();
                 for (int s = 1; s <= StageCounts[k - 1]; s++) stages.Add(BuildStage(level, s));
                 Component script = level.AddComponent(System.Type.GetType("Level" + k));
+                level.SetActive(false); // MyGameManager activates the entered level after the curtain
                 // holdBackN: the blocker of stage N, which gates the way on to stage N + 1.
                 foreach (FieldInfo f in script.GetType().GetFields())
                     if (f.Name.StartsWith("holdBack") && int.Parse(f.Name.Substring(8)) <= stages.Count)

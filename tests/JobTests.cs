@@ -161,8 +161,12 @@ namespace Tests
         public void BeingSeenFailsTheRound()
         {
             Enter("1-1");
-            Enemy guard = Guard(1, 1);
-            Vector3 ahead = guard.transform.position + guard.transform.forward;
+            Host.Stick(0, 1, 0.7f);
+            Host.Wait(6); // 1-2, revealed by the pass: hidden until now
+            Enemy guard = Guard(1, 2);
+            float heading = guard.transform.eulerAngles.y;
+            for (int frame = 0; frame < 150 && guard.transform.eulerAngles.y == heading; frame++) World.Step(Host.FrameTime); // just after a turn
+            Vector3 ahead = guard.transform.position + guard.transform.forward * 3.2f; // beyond the short cone
             Put(ahead.x, ahead.z);
             Host.Wait(0.7f);
             Assert.True(Game.isFailed && Player.isPause && Enemy.isEnemyPause);
