@@ -6,6 +6,7 @@ public class Talking : MonoBehaviour
     private float time;//时间
     bool active;
     public string talk;
+    static Talking speaker;//正在显示气泡的敌人
     // Start is called before the first frame update
     void Start()
     {
@@ -51,6 +52,7 @@ public class Talking : MonoBehaviour
 
     public void ActiveTalking()
     {
+        speaker = this;
         UIManager.instance.talkingUI.transform.GetChild(0).GetComponent<Text>().text = talk;
 
         // The bubble is anchored 1 unit above the enemy, converted to screen space.
@@ -60,7 +62,10 @@ public class Talking : MonoBehaviour
     }
     public void HideTalking()
     {
-        // Hides the shared bubble by moving it far off-screen.
+        // Hides the shared bubble by moving it far off-screen. Only the enemy that last showed it
+        // hides it (any enemy once that one is gone with its scene), so the others don't
+        // overwrite it.
+        if (speaker != null && speaker != this) return;
         UIManager.instance.talkingUI.GetComponent<RectTransform>().anchoredPosition = new Vector2(3000f, 3000f);
         UIManager.instance.CloseMistakeUI();
     }

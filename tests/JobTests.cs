@@ -411,6 +411,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AGuardStillCountingLeavesTheOthersBubbleShown()
+        {
+            Enter("1-1");
+            Host.Wait(3);
+            Scenes.BuildGuard(Stage(1, 1).GetChild(3).gameObject, -6, 0); // a second guard, 3 s behind, in open ground
+            float shownFor = 0;
+            for (int frame = 0; frame < 30 * 17; frame++)
+            {
+                World.Step(Host.FrameTime);
+                if (UI.talkingUI.activeSelf) shownFor += Host.FrameTime;
+            }
+            Assert.Equal(8, shownFor, 0.5f); // the first guard's 5 s, then the second's until 18 s
+        }
+
+        [Fact]
         public void KillRangeCountsGuardsInReach()
         {
             Enter("1-1");
