@@ -32,17 +32,17 @@ public class LoadText : MonoBehaviour {
             GetComponent<Text>().text = num.ToString("F0") + "%";
         }
         else {
-            // Past 80 the count goes on to 100 only while isLoadFish is false. Once it is true the
+            // Past 80 the count goes on to 100 only while isLoadFinish is false. Once it is true the
             // label holds its last value.
-            if (MyGameManager.instance.isLoadFish == false) {
+            if (MyGameManager.instance.isLoadFinish == false) {
                 if (num < 100) {
                     num += Time.deltaTime * speed;
                     GetComponent<Text>().text = num.ToString("F0") + "%";
                 }
                 else {
                     isStart = false;
-                    // Reaching 100 sets isLoadFish, which stops further counting.
-                    MyGameManager.instance.isLoadFish = true;
+                    // Reaching 100 sets isLoadFinish, which stops further counting.
+                    MyGameManager.instance.isLoadFinish = true;
                 }
             }
         }

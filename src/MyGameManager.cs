@@ -26,7 +26,7 @@ public class MyGameManager : MonoBehaviour
     public bool isReLoad;
     public bool isFailed;
     public bool isEnterNextLevel;
-    public bool isLoadFish;
+    public bool isLoadFinish;
     public bool isInBed;
     public bool isInDoor;
     public bool isInMessage;
@@ -77,7 +77,7 @@ public class MyGameManager : MonoBehaviour
         {
             UIManager.instance.curtain.SetActive(true);
             UIManager.instance.curtain.transform.GetChild(0).GetComponent<LoadText>().isStart = true;
-            isLoadFish = false;
+            isLoadFinish = false;
         }
         if (isReLoad)
         {
@@ -86,7 +86,7 @@ public class MyGameManager : MonoBehaviour
         }
         if (isCurtain)
         {
-            while (!isLoadFish)
+            while (!isLoadFinish)
                 yield return null;
             UIManager.instance.curtain.SetActive(false);
         }

@@ -139,13 +139,13 @@ namespace Tests
             ToHub();
             LoadText loadText = UI.curtain.transform.GetChild(0).GetComponent<LoadText>();
             int Percent() => int.Parse(Text(loadText.gameObject).TrimEnd('%'));
-            Game.isLoadFish = true;
+            Game.isLoadFinish = true;
             UI.curtain.SetActive(true);
             Host.Wait(3);
             Assert.InRange(Percent(), 80, 82);
-            Game.isLoadFish = false;
+            Game.isLoadFinish = false;
             Host.Wait(0.6f);
-            Assert.True(Game.isLoadFish);
+            Assert.True(Game.isLoadFinish);
             Assert.InRange(Percent(), 100, 102);
             loadText.isStart = true;
             World.Step(Host.FrameTime);
