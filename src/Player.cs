@@ -167,12 +167,12 @@ public class Player : MonoBehaviour
             {
                 if (arg0.x > 0)
                 {
-                    TurnOff(Dir.R);
+                    TurnTo(Dir.R);
                     PlayerRun();
                 }
                 if (arg0.x < 0)
                 {
-                    TurnOff(Dir.L);
+                    TurnTo(Dir.L);
                     PlayerRun();
                 }
             }
@@ -180,12 +180,12 @@ public class Player : MonoBehaviour
             {
                 if (arg0.y > 0)
                 {
-                    TurnOff(Dir.F);
+                    TurnTo(Dir.F);
                     PlayerRun();
                 }
                 if (arg0.y < 0)
                 {
-                    TurnOff(Dir.B);
+                    TurnTo(Dir.B);
                     PlayerRun();
                 }
             }
@@ -222,7 +222,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// 视角初始化
     /// </summary>
-    void TurnOff(Dir _dir)
+    void TurnTo(Dir _dir)
     {
         // Sets the facing to exact axis vectors, which the equality checks in PlayerRun depend on.
         switch (_dir)
