@@ -22,15 +22,15 @@ namespace Example
                 line = line.Trim();
                 if (line.Length == 0) continue;
                 Console.WriteLine("> " + line);
-                string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                switch (a[0])
+                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                switch (words[0])
                 {
                     case "quit": return;
-                    case "wait": Host.Wait(Num(a[1])); break;
+                    case "wait": Host.Wait(Num(words[1])); break;
                     case "click":
-                        if (!Host.Click(a[1])) Console.WriteLine("no active button " + a[1]);
+                        if (!Host.Click(words[1])) Console.WriteLine("no active button " + words[1]);
                         break;
-                    case "stick": Host.Stick(Num(a[1]), Num(a[2]), Num(a[3])); break;
+                    case "stick": Host.Stick(Num(words[1]), Num(words[2]), Num(words[3])); break;
                     case "show": foreach (string l in Host.Show()) Console.WriteLine(l); break;
                     default: Console.WriteLine("commands: wait S | click NAME | stick X Y S | show | quit"); break;
                 }

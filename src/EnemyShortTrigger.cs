@@ -95,11 +95,11 @@ public class EnemyShortTrigger : MonoBehaviour
             }
             // The distance is measured only on the ground plane (x and z), so a difference in
             // height does not shorten the cone.
-            Vector2 a = new Vector2(this.gameObject.transform.position.x - obj_Wall.transform.position.x, 
+            Vector2 pos = new Vector2(this.gameObject.transform.position.x - obj_Wall.transform.position.x, 
                 this.gameObject.transform.position.z - obj_Wall.transform.position.z);
             // "chang" is taken as half the flat distance minus 0.05. For example, a wall 4 units
             // away gives 1.95.
-            GetComponent<MeshRenderer>().materials[0].SetFloat("chang", (a.magnitude/2-0.05f));
+            GetComponent<MeshRenderer>().materials[0].SetFloat("chang", (pos.magnitude/2-0.05f));
         }
         if ((other.transform.parent != null && other.transform.parent.CompareTag("Player"))
             || (other.transform.parent != null && other.transform.parent.CompareTag("Enemy") && other.transform.parent.GetComponent<Enemy>().enemyState == Enemy.EnemyState.Die))

@@ -61,10 +61,10 @@ public class Level1 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            // The tween reports its duration through a, so the next step waits until the land has
-            // risen.
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            // The tween reports its duration through landMoveTime, so the next step waits until the
+            // land has risen.
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
@@ -97,8 +97,8 @@ public class Level1 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
@@ -134,8 +134,8 @@ public class Level1 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();

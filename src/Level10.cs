@@ -72,8 +72,8 @@ public class Level10 : MonoBehaviour
             OpenStage.instance.CurStageLandGoDownAndActive();
             // Waits for the reported rise duration before showing the destination, then the NPCs
             // and environment, then allows play 1.5 seconds later.
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
@@ -107,8 +107,8 @@ public class Level10 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();

@@ -66,8 +66,8 @@ public class Level2 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
@@ -100,8 +100,8 @@ public class Level2 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();

@@ -66,10 +66,10 @@ public class Level3 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            // The rise duration comes back through a and is used as the first wait, so the
-            // destination appears after the land is up.
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            // The rise duration comes back through landMoveTime and is used as the first wait, so
+            // the destination appears after the land is up.
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
@@ -103,8 +103,8 @@ public class Level3 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();

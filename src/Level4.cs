@@ -66,10 +66,10 @@ public class Level4 : MonoBehaviour
             OpenStage.instance.HideStageAll();
             Debug.Log("213");
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
             // Waits for the rise reported by CurStageLandGoUp before showing the destination, then
             // NPCs and environment 0.5 seconds later, then starts play after another 1.5 seconds.
-            yield return new WaitForSeconds(a);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
@@ -103,8 +103,8 @@ public class Level4 : MonoBehaviour
             OpenStage.instance.ActiveCurStage();
             OpenStage.instance.HideStageAll();
             OpenStage.instance.CurStageLandGoDownAndActive();
-            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float a);
-            yield return new WaitForSeconds(a);
+            OpenStage.instance.CurStageLandGoUp(1.5f, 0.2f, out float landMoveTime);
+            yield return new WaitForSeconds(landMoveTime);
             OpenStage.instance.ActiveDestina();
             yield return new WaitForSeconds(0.5f);
             OpenStage.instance.ActiveNpc();
