@@ -140,13 +140,10 @@ public class Player : MonoBehaviour
         {
             if (arg0.x != 0 || arg0.y != 0)
             {
-                Vector3 vector3 = transform.position + new Vector3(arg0.x, 0, arg0.y);
-
-
                 xAxis = arg0.x;
                 yAxis = arg0.y;
 
-                transform.LookAt(vector3);
+                transform.LookAt(transform.position + new Vector3(arg0.x, 0, arg0.y));
 
                 targetSpeed = 5;
                 // Only advances while onMove fires, so the ramp-up follows how often the joystick
